@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class KeyValue
+{
+    public string key;
+    public string value;
+
+    public KeyValue(string key, string value)
+    {
+        this.key    = key;
+        this.value  = value;
+    }
+}

@@ -137,7 +137,8 @@ public static class RuntimeUtil
         }
         else
         {
-            return new Vector2((float)Screen.height / Screen.width * 960, 960);
+            // Example: at 1024x768 this gives (960, 720).
+            return new Vector2(960, (float)Screen.height / Screen.width * 960);
         }
     }
 

@@ -69,11 +69,12 @@ public class ComponentTests
     public void TweenBezierMovesAlongTheCurveAndEndsOnTheEnd()
     {
         var moving = new GameObject("moving");
-        var tween = TweenBezier.Begin(moving, 1f, new Vector3(0, 4, 0), new Vector3(4, 4, 0), new Vector3(4, 0, 0));
+        var tween = TweenBezier.Begin(moving, 2f, new Vector3(0, 4, 0), new Vector3(4, 4, 0), new Vector3(4, 0, 0));
         for (int i = 0; i < 15; i++) Host.Frame();
-        Assert.Equal(2f, moving.transform.localPosition.x, 3);
-        Assert.Equal(3f, moving.transform.localPosition.y, 3);
-        for (int i = 0; i < 20; i++) Host.Frame();
+        // A quarter of the way: 0.421875 of point1 and 0.140625 of point2, with 0.015625 of end.
+        Assert.Equal(0.625f, moving.transform.localPosition.x, 3);
+        Assert.Equal(2.25f, moving.transform.localPosition.y, 3);
+        for (int i = 0; i < 50; i++) Host.Frame();
         Assert.Equal(new Vector3(4, 0, 0), moving.transform.localPosition);
         Assert.False(tween.enabled);
 
@@ -133,11 +134,14 @@ public class ComponentTests
         button.SendMessage("OnPress", false);
         Assert.Same(normal, texture.material.mainTexture);
 
+        var bare = new GameObject("bare").AddComponent<UITexture>();
+        bare.gameObject.AddComponent<UITextureButton>().target = bare;
         var log = Device.Capture();
         var plain = new GameObject("plain").AddComponent<UITexture>();
         plain.gameObject.AddComponent<UITextureInitor>().texture = normal;
         new GameObject("empty").AddComponent<UITextureInitor>();
         Host.Frame();
+        Assert.Equal("Mobile/Transparent/Vertex Color", bare.material.shader.name);
         Assert.Equal("Mobile/Transparent/Vertex Color", plain.material.shader.name);
         Assert.Same(normal, plain.material.mainTexture);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), plain.material.GetColor("_Color"));

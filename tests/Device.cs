@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -16,7 +17,9 @@ static class Device
     public static readonly string Root = FindRoot(AppContext.BaseDirectory);
     public static readonly string Persistent = Directory.CreateTempSubdirectory("launcher-tests").FullName;
 
-    static Device()
+    // Before any test, as the device is ready before the game starts.
+    [ModuleInitializer]
+    internal static void SetUp()
     {
         Application.platform = RuntimePlatform.Android;
         Application.streamingAssetsPath = "file://" + Path.Combine(Root, "src/StreamingAssets");

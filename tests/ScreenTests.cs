@@ -16,7 +16,7 @@ public class ScreenTests
         Screen.width = 1136;
         Screen.height = 640;
         var wide = new GameObject("wide");
-        Assert.IsType<UIFixedHeightRoot>(RuntimeUtil.AddResolutionHandle(wide));
+        Assert.Equal(640, Assert.IsType<UIFixedHeightRoot>(RuntimeUtil.AddResolutionHandle(wide)).fixedValue);
         Assert.Equal(new Vector2(1136, 640), RuntimeUtil.GetScreenSize());
 
         Screen.width = 1024;

@@ -18,6 +18,9 @@ public class UITextureButton : MonoBehaviour
 
 	void Start()
 	{
+		if (target == null) {
+			return;
+		}
 		if (target.material == null) {
 			if (sample == null) {
 				target.material = new Material (Shader.Find ("Mobile/Transparent/Vertex Color"));

@@ -140,12 +140,14 @@ public class ComponentTests
         var plain = new GameObject("plain").AddComponent<UITexture>();
         plain.gameObject.AddComponent<UITextureInitor>().texture = normal;
         new GameObject("empty").AddComponent<UITextureInitor>();
+        new GameObject("untargeted").AddComponent<UITextureButton>();
         Host.Frame();
         Assert.Equal("Mobile/Transparent/Vertex Color", bare.material.shader.name);
         Assert.Equal("Mobile/Transparent/Vertex Color", plain.material.shader.name);
         Assert.Same(normal, plain.material.mainTexture);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), plain.material.GetColor("_Color"));
         Assert.Contains("Warning: UITexture not found.", log.ToString());
+        Assert.DoesNotContain("NullReferenceException", log.ToString());
     }
 
     [Fact]

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1, 3, 4 and 5: Launch started as the example starts it, against the server stand-in.
+// The boot, the logo and the logic download with its errors: Launch started as the example starts it, against the server stand-in.
 public class BootTests
 {
     // GameReplaceConfig.ini in the persistent folder is the boot's own override of runtime.config.

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 6: the game assembly from a zip, raw, or the built-in one; calls by name; LogError.
+// The game assembly from a zip, raw, or the built-in one; calls by name; LogError.
 public class CodeDynamicManagerTests
 {
     static CodeDynamicManager Load(string file)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 to 16: the components, driven as Unity and NGUI drive them.
+// The components, driven as Unity and NGUI drive them.
 public class ComponentTests
 {
     class Manager : MonoSingleton<Manager> { }

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 2: the choice of language and the texts of language.config.
+// The choice of language and the texts of language.config.
 public class LanguageTests
 {
     [Fact]

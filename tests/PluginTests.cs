@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 7: calls through the game's activity.
+// Calls through the game's activity.
 public class PluginTests
 {
     [Fact]

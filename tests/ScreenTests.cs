@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 8 and 9: screen fitting and the runtime helpers.
+// Screen fitting and the runtime helpers.
 public class ScreenTests
 {
     class Probe : Receiver

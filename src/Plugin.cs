@@ -139,10 +139,6 @@ public class Plugin
     /// <param name="args">参数列表</param>
     public static T CallFunction<T>(string function, params object[] args)
     {
-        object obj = null;
-
-        obj = U3dNdCallFunction<T>(function, GetStringsByObjects(args));
-
-        return (T)obj;
+        return U3dNdCallFunction<T>(function, GetStringsByObjects(args));
     }
 }

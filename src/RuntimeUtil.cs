@@ -47,7 +47,7 @@ public static class RuntimeUtil
     public static GameObject DownloadObject = null;
     public static T StartDownload<T>(GameObject eventReceiver, string functionName) where T : Receiver
     {
-        T timer = null;
+        T receiver = null;
         if (DownloadObject == null)
         {
             // One download object is shared. It is created once, fitted to the screen, and kept
@@ -56,7 +56,7 @@ public static class RuntimeUtil
             RuntimeUtil.AddResolutionHandle(DownloadObject);
 
             GameObject.DontDestroyOnLoad(DownloadObject);
-            timer = DownloadObject.AddComponent<T>();
+            receiver = DownloadObject.AddComponent<T>();
         }
         else
         {
@@ -67,11 +67,11 @@ public static class RuntimeUtil
             {
                 GameObject.DestroyImmediate(item);
             }
-            timer = DownloadObject.AddComponent<T>();
+            receiver = DownloadObject.AddComponent<T>();
         }
-        timer.SetEvent(eventReceiver, functionName);
+        receiver.SetEvent(eventReceiver, functionName);
 
-        return timer;
+        return receiver;
     }
 
     public static void LogError(string format, params object[] args)

@@ -9,11 +9,11 @@ public abstract class Receiver : MonoBehaviour
     // 物体
     protected GameObject m_Object = null;
     // 正常
-    protected GameObject m_Normal = null; // 正常
+    protected GameObject m_Normal = null;
     // 故障
-    protected GameObject m_Error = null; // 错误
+    protected GameObject m_Error = null;
     // 阶段
-    protected UILabel m_Stage = null; // 阶段
+    protected UILabel m_Stage = null;
     // 滑块
     protected UISlider m_Slider = null;
     // 事件
